@@ -1,10 +1,30 @@
 namespace RenleTia
 {
+	using System.Configuration;
+	using System.Reflection;
+	using System.Runtime.CompilerServices;
+
 	/// <summary>
 	/// Values are kept encoded and are not usable as endpoints until decoded.
 	/// </summary>
 	public class Apis
 	{
+		/// <summary>
+		/// An appSettings key named after a field replaces that field's value.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static Apis()
+		{
+			foreach (FieldInfo field in typeof(Apis).GetFields())
+			{
+				string value = ConfigurationManager.AppSettings[field.Name];
+				if (value != null)
+				{
+					field.SetValue(null, value);
+				}
+			}
+		}
+
 		/// <summary>
 		/// These are public static fields, not constants, so any code can replace a value at
 		/// runtime.
