@@ -17,6 +17,7 @@ namespace RenleTia
         {
             this.txtUrls = new System.Windows.Forms.TextBox();
             this.btnParse = new System.Windows.Forms.Button();
+            this.btnDown = new System.Windows.Forms.Button();
             this.lblState = new System.Windows.Forms.Label();
             this.lvVideos = new System.Windows.Forms.ListView();
             this.SuspendLayout();
@@ -40,10 +41,19 @@ namespace RenleTia
             this.btnParse.Text = "解析";
             this.btnParse.Click += new System.EventHandler(this.btnParse_Click);
             // 
+            // btnDown
+            // 
+            this.btnDown.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDown.Location = new System.Drawing.Point(684, 48);
+            this.btnDown.Name = "btnDown";
+            this.btnDown.Size = new System.Drawing.Size(88, 30);
+            this.btnDown.Text = "下载";
+            this.btnDown.Click += new System.EventHandler(this.btnDown_Click);
+            // 
             // lblState
             // 
             this.lblState.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.lblState.Location = new System.Drawing.Point(684, 48);
+            this.lblState.Location = new System.Drawing.Point(684, 84);
             this.lblState.Name = "lblState";
             this.lblState.Size = new System.Drawing.Size(88, 28);
             // 
@@ -66,6 +76,7 @@ namespace RenleTia
             this.ClientSize = new System.Drawing.Size(784, 462);
             this.Controls.Add(this.txtUrls);
             this.Controls.Add(this.btnParse);
+            this.Controls.Add(this.btnDown);
             this.Controls.Add(this.lblState);
             this.Controls.Add(this.lvVideos);
             this.Name = "MainFrm";
@@ -76,6 +87,7 @@ namespace RenleTia
 
         private System.Windows.Forms.TextBox txtUrls;
         private System.Windows.Forms.Button btnParse;
+        private System.Windows.Forms.Button btnDown;
         private System.Windows.Forms.Label lblState;
         private System.Windows.Forms.ListView lvVideos;
     }

@@ -1,12 +1,17 @@
 namespace RenleTia
 {
     using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using System.Net;
     using System.Runtime.CompilerServices;
     using System.Threading;
     using System.Windows.Forms;
 
     /// <summary>
-    /// The main window: share links, one a line, are resolved by VideoTools into the rows of the list.
+    /// The main window: share links, one a line, are resolved by VideoTools into the rows of the list,
+    /// and the listed videos are downloaded.
     /// </summary>
     public partial class MainFrm : Form
     {
@@ -47,6 +52,39 @@ namespace RenleTia
                 : new ListViewItem(new[] { model.Name, model.VideoFrom, model.VideoType, model.DownUrl, "" });
             item.Tag = model;
             lvVideos.Items.Add(item);
+        }
+
+        /// <summary>
+        /// 下载: saves each resolved row's video to Video\<Name>.mp4 beside the program, on a worker thread.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void btnDown_Click(object sender, EventArgs e)
+        {
+            string dicPath = Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Video");
+            Directory.CreateDirectory(dicPath);
+            // Failed rows have no model and are passed over.
+            List<ListViewItem> items = lvVideos.Items.Cast<ListViewItem>().Where(item => item.Tag != null).ToList();
+            new Thread(() =>
+            {
+                foreach (ListViewItem item in items)
+                {
+                    VideoModel model = (VideoModel)item.Tag;
+                    string state = "已下载";
+                    try
+                    {
+                        using (WebClient client = new WebClient())
+                        {
+                            File.WriteAllBytes(Path.Combine(dicPath, model.Name + ".mp4"), client.DownloadData(model.DownUrl));
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        state = "下载失败";
+                        LogHelper.WriteLog("下载视频:" + model.DownUrl + "#出错结果：" + ex.Message, "");
+                    }
+                    Invoke((Action)(() => item.SubItems[4].Text = state));
+                }
+            }) { IsBackground = true }.Start();
         }
     }
 }
