@@ -19,6 +19,12 @@ namespace RenleTia
         public MainFrm()
         {
             InitializeComponent();
+            // The cookie of COOKIE_START is kept in the cache, where each VideoTools reads it.
+            string cookie = FullWebBrowserCookie.GetCookieInternal(new Uri(Apis.COOKIE_START), false);
+            if (cookie != null)
+            {
+                MemoryCacheHelper.Add("cookie", cookie);
+            }
         }
 
         /// <summary>

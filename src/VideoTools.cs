@@ -28,7 +28,7 @@ namespace RenleTia
         {
             // The cookie is read once, at construction; later cache changes do not reach this
             // instance.
-            _cookieStr = MemoryCacheHelper.Get<string>("");
+            _cookieStr = MemoryCacheHelper.Get<string>("cookie");
             httpItem = new HttpItem();
         }
 
