@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
 using System.Runtime.CompilerServices;
+using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace RenleTia.Tests
@@ -42,6 +46,28 @@ namespace RenleTia.Tests
             tools.AddTaskToLv += (model, state) => reports.Add(model == null ? "null " + state : model.Name);
             tools.AddTaskToLvAction(new[] { "https://weibo.com/tv/1", "说明文字", "https://www.kuaishou.com/", "http://www.meipai.com/media/2" });
             Assert.Equal(new[] { "1", "null False", "2", "null True" }, reports);
+        }
+
+        [Fact]
+        public void HttpPostSendsFormAndCookieAndReturnsErrorText()
+        {
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:8699/");
+            listener.Start();
+            Task<string> seen = Task.Run(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                string request = context.Request.Headers["Cookie"] + "|" + new StreamReader(context.Request.InputStream).ReadToEnd();
+                byte[] answer = Encoding.UTF8.GetBytes("答复");
+                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                context.Response.Close();
+                return request;
+            });
+            Dictionary<string, string> form = new Dictionary<string, string> { { "url", "a%2Fb" }, { "token", "1" } };
+            Assert.Equal("答复", Utils.HttpPost("http://127.0.0.1:8699/", form, new HttpItem(), "sid=1"));
+            Assert.Equal("sid=1|url=a%2Fb&token=1", seen.Result);
+            listener.Stop();
+            Assert.NotEmpty(Utils.HttpPost("http://127.0.0.1:8699/", form, new HttpItem(), null));
         }
     }
 }
