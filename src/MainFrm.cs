@@ -61,7 +61,8 @@ namespace RenleTia
         }
 
         /// <summary>
-        /// 下载: saves each resolved row's video to Video\<Name>.mp4 beside the program, on a worker thread.
+        /// 下载: saves each resolved row's video to the Video folder beside the program, named after its
+        /// title, on a worker thread.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnDown_Click(object sender, EventArgs e)
