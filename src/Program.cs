@@ -14,7 +14,7 @@ namespace RenleTia
             Application.SetCompatibleTextRenderingDefault(false);
 
             // Runs the message loop on MainFrm. The process ends when that form closes.
-            Application.Run((Form)new MainFrm());
+            Application.Run(new MainFrm());
         }
     }
 }
