@@ -43,12 +43,12 @@ namespace RenleTia
             }
             System.Collections.Generic.IDictionary<string, string> postParams = new System.Collections.Generic.Dictionary<string, string>();
             postParams.Add("url", System.Web.HttpUtility.UrlEncode(url));
-            string tKen = "1724069027";
-            postParams.Add("token", tKen);
+            string token = "1724069027";
+            postParams.Add("token", token);
             CRC32Cls c32c = new CRC32Cls();
             // The sign is the CRC32 of the raw, unencoded url, "--token--" and the token. The
             // posted url is URL-encoded, and both must use the same token.
-            ulong crc32 = c32c.GetCRC32Str(url + "--token--" + tKen);
+            ulong crc32 = c32c.GetCRC32Str(url + "--token--" + token);
             postParams.Add("sign", crc32.ToString());
             string api = "";
             // Each platform name maps to its own API. A name with no branch here leaves api empty
