@@ -126,7 +126,7 @@ namespace RenleTia
                 // the platform.
                 if (videoFrom == VideoFrom.头条视频.ToString())
                 {
-                    TTResult resultJson = new TTResult();
+                    TTResult resultJson;
                     using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(result)))
                     {
                         resultJson = (TTResult)new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(TTResult)).ReadObject(ms);
@@ -149,7 +149,7 @@ namespace RenleTia
                 }
                 else if (videoFrom == VideoFrom.抖音.ToString() || videoFrom == VideoFrom.微博.ToString() || videoFrom == VideoFrom.快手.ToString() || videoFrom == VideoFrom.微视.ToString() || videoFrom == VideoFrom.美拍.ToString() || videoFrom == VideoFrom.映客.ToString() || videoFrom == VideoFrom.小影.ToString() || videoFrom == VideoFrom.陌陌.ToString())
                 {
-                    DyResult resultJson = new DyResult();
+                    DyResult resultJson;
                     using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(result)))
                     {
                         resultJson = (DyResult)new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(DyResult)).ReadObject(ms);
@@ -170,7 +170,7 @@ namespace RenleTia
                 }
                 else if (videoFrom == VideoFrom.火山.ToString())
                 {
-                    HSResult resultJson = new HSResult();
+                    HSResult resultJson;
                     using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(result)))
                     {
                         resultJson = (HSResult)new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(HSResult)).ReadObject(ms);
