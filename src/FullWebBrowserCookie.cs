@@ -94,10 +94,7 @@ namespace RenleTia
             UriComponents components = (uri.IsAbsoluteUri ?
                 UriComponents.AbsoluteUri : UriComponents.SerializationInfoString);
 
-            // 2083 is only the builder's starting capacity, so longer URLs are not cut.
-            return new System.Text.StringBuilder(
-                uri.GetComponents(components, UriFormat.SafeUnescaped),
-                2083).ToString();
+            return uri.GetComponents(components, UriFormat.SafeUnescaped);
         }
     }
 }
